@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+using PelvoRa;
+using PelvoRa.Panels;
+using UnityEngine.UI;
+
+namespace PelvoRa.Tools
+{
+	public class xSystemInfo {
+		private static Dictionary<string, int> go;
+
+		//Необходимый тип системы и процесс проверки соответствия(Минимальная/максимальная версия ОС)
+		public static bool SystemIs(DataStorage.SystemType NeedName, float NeedVersion, bool NeedMinimum = true) {
+			var SystemPreference = GetCurrentSystem();
+			bool NeedTypeOS = (SystemPreference.SystemName == NeedName);
+			// Both bounds are inclusive: version 11.0 with NeedVersion 11 passes whether
+			// NeedMinimum is true or false.
+			bool NeedVersionOS = ((NeedMinimum) ? (SystemPreference.Version >= NeedVersion) : (SystemPreference.Version <= NeedVersion));
+
+			return (NeedTypeOS && NeedVersionOS);
+		}
+
+		//Проверяет, является ли устройство iPad
+		public static bool IsIPad() {
+			return false;
+		}
+
+
+		//Возвращает информацию об устройстве, ее номер, и версию ОС
+		public static DataStorage.CurrentSystem GetCurrentSystem() {
+			// Any system string without "Android", such as a desktop one, is treated as iOS.
+			DataStorage.SystemType TypeDevice = ((SystemInfo.operatingSystem.Contains("Android")) ? DataStorage.SystemType.Android : DataStorage.SystemType.iOS);
+			// The iOS version is the text after the "iPhone OS " prefix, read as one float.
+			float VersionDevice = ((TypeDevice == DataStorage.SystemType.iOS) ? Convert.ToSingle(SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty).Trim()) : GetAndroidVersion());
+
+			Debug.Log("OS - " + TypeDevice + " <=> " + VersionDevice);
+
+			//Загружаем информацию о текущей ОС и возвращаем её
+			DataStorage.CurrentSystem CurrentDeviceOS = new DataStorage.CurrentSystem();
+			CurrentDeviceOS.SystemName = TypeDevice;
+			CurrentDeviceOS.Version = VersionDevice;
+
+			return CurrentDeviceOS;
+		}
+
+		//Переводим цифровые индификаторы ОС мобильного устройства
+		private static float GetAndroidVersion() {
+			// Only text that equals a listed API level exactly is mapped, for example "23" gives
+			// 6.0.
+			string VersionOS = SystemInfo.operatingSystem.Replace("Android OS API-", string.Empty);
+
+			Debug.Log(SystemInfo.operatingSystem);
+
+			switch (VersionOS) {
+			case "16":
+				return 4.1F;
+			case "17":
+				return 4.2F;
+			case "18":
+				return 4.3F;
+			case "19":
+				return 4.4F;
+			case "21":
+				return 5.0F;
+			case "22":
+				return 5.1F;
+			case "23":
+				return 6.0F;
+			case "24":
+				return 7.0F;
+			case "25":
+				return 7.1F;
+			case "26":
+				return 8.0f;
+			case "27":
+				return 8.1F;
+			// Unlisted levels, including 20 and anything above 27, report 8.1.
+			default:
+				return 8.1F;
+			}
+		}
+	}
+}
