@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.Assertions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PelvoRa.GameServices;
 using TMPro;
@@ -234,6 +233,8 @@ public class Game : MonoBehaviour
                 AdwareController.Instance.Show(AdwareController.AdType.Interstitial);
 
             IsGameOver = true;
+            MyGameServices.SendScores(Scores);
+            Shop.Instance.CheckConditions();
             // Aiming KickPoint at the player makes the impulse below send the dead ball toward
             // them.
             KickPoint.LookAt(Player.Instance.KickPoint);

@@ -110,9 +110,7 @@ public class Shop : MonoBehaviour
             RandomSkin.ForceBuy();
             Material RandomMaterial = RandomSkin.SkinMaterial;
             RandomSkins.RemoveAt(Random_i);
-            // CurrentPlayerSkin is stored as SkinID - 1, which assumes SkinID runs one ahead of
-            // the array index for these skins.
-            Game.Instance.CurrentPlayerSkin = RandomSkin.SkinID - 1;
+            Game.Instance.CurrentPlayerSkin = RandomSkin.SkinID;
 
             return RandomMaterial;
         }

@@ -6,6 +6,8 @@ public class iPhoneXAdapter : MonoBehaviour
     public RectTransform[] Icons, Lines;
 	void Start ()
     {
+        if (SimulateX || (float)Screen.height / Screen.width > 2) IsX();
+        else IsNoX();
     }
 	/// <summary>
 	/// Same layout as IsNoX, but with icons at 120 instead of 135 and lines scaled to 0.87 instead

@@ -3,11 +3,6 @@ using UnityEngine.UI;
 
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.Multiplayer;
-using GooglePlayGames.BasicApi.Nearby;
-
-using PelvoRa.Panels;
-using PelvoRa.GameWorld;
 
 namespace PelvoRa.GameServices
 {
@@ -45,7 +40,7 @@ namespace PelvoRa.GameServices
 		public void SendScores(int Score) {
 			// When the user is not signed in, the score is dropped without a log.
 			if (PlayGamesPlatform.Instance.localUser.authenticated) {
-				PlayGamesPlatform.Instance.ReportScore(Score, "LEADERBOARD_ID", (bool success) => {
+				PlayGamesPlatform.Instance.ReportScore(Score, LeaderboardID, (bool success) => {
 					Debug.Log("(Lollygagger) Leaderboard update success: " + success);
 				});
 			}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using PelvoRa;
-using PelvoRa.Panels;
 using UnityEngine.UI;
 
 namespace PelvoRa.Tools

@@ -1,0 +1,153 @@
+using System.Collections;
+using System.Linq;
+using EZCameraShake;
+using PelvoRa;
+using PelvoRa.Tools;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScriptsTests : Fixture
+{
+    static Transform Camera => CameraShaker.Instance.transform;
+
+    [Fact]
+    public void DebugKeysAddAndClearCoins()
+    {
+        Run("key LeftAlt", "key LeftAlt");
+        Assert.Equal(500, (int)MyGame.Money);
+        Run("key LeftControl");
+        Assert.Equal(0, (int)MyGame.Money);
+    }
+
+    [Fact]
+    public void ShiftKeyShakesCameraOnce()
+    {
+        Run("key LeftShift", "wait 0.5");
+        Assert.NotEqual(Vector3.zero, Camera.localPosition);
+        Run("wait 5");
+        Assert.Equal(Vector3.zero, Camera.localPosition);
+    }
+
+    [Fact]
+    public void ShakeByDistanceFadesWithDistance()
+    {
+        GameObject Near = GameObject.Find("PlayerPoint");
+        ShakeByDistance Shake = Near.AddComponent<ShakeByDistance>();
+        Shake.Player = Near;
+        Run("wait 0.5");
+        Assert.NotEqual(Vector3.zero, Camera.localPosition);
+        Shake.Player = GameObject.Find("KickPoint");
+        Run("wait 0.1");
+        Assert.Equal(Vector3.zero, Camera.localPosition);
+    }
+
+    [Fact]
+    public void PlayerInTriggerShakesCamera()
+    {
+        Play(0);
+        GameObject.Find("Floor").AddComponent<ShakeOnTrigger>();
+        Run("wait 0.1", "trigger Floor Player", "wait 1");
+        Assert.NotEqual(Vector3.zero, Camera.localPosition);
+        Run("untrigger Floor Player", "wait 3.5");
+        Assert.Equal(Vector3.zero, Camera.localPosition);
+    }
+
+    [Fact]
+    public void FogOffRestoresSceneFogAfterRender()
+    {
+        RenderSettings.fog = false;
+        Engine.Step();
+        Assert.True(RenderSettings.fog);
+    }
+
+    [Fact]
+    public void ReverseNormalsTurnsStadiumInsideOut()
+    {
+        Mesh Stadium = GameObject.Find("Stadium").GetComponent<MeshFilter>().mesh;
+        Assert.All(Stadium.normals, Normal => Assert.Equal(Vector3.forward, Normal));
+        Assert.Equal(new[] { 2, 0, 1, 3, 2, 1 }, Stadium.GetTriangles(0));
+    }
+
+    [Fact]
+    public void RotatorTurnsCupAndResetsOnEnable()
+    {
+        Play();
+        Lose();
+        Run("tap Interface.GetBonusMoney", "wait 0.5");
+        Assert.InRange(Ui.CupPoint.transform.eulerAngles.y, 96f, 108f);
+        Ui.CupWindow.SetActive(false);
+        Ui.CupWindow.SetActive(true);
+        Assert.Equal(0f, Ui.CupPoint.transform.eulerAngles.y, 0.01f);
+    }
+
+    [Fact]
+    public void TapticButtonsStayShownOnPhoneWithHaptics()
+    {
+        Run("tap Interface.ChangeTapticSet");
+        Assert.True(Ui.TapticButtons[1].activeSelf && Ui.TapticButtons[3].activeSelf);
+        Assert.False(Ui.TapticButtons[0].activeSelf);
+    }
+
+    [Theory]
+    [InlineData(1.5f, "Light")]
+    [InlineData(3.5f, "Midium")]
+    [InlineData(5f, "Heavy")]
+    public void SampleBallHapticFollowsImpact(float Speed, string Feedback)
+    {
+        GameObject.Find("SampleBall").GetComponent<Rigidbody>().velocity = new Vector3(0, -Speed, 0);
+        Run("collide SampleBall Floor");
+        Assert.Contains($"sound: SampleHit {Speed}\nhit :{Speed}\ntaptic: {Feedback}", Printed.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void SceneLoadButtonLoadsOnceAfterReenable()
+    {
+        GameObject Owner = GameObject.Find("SceneLoadButton");
+        Owner.SetActive(false);
+        Owner.SetActive(true);
+        Owner.GetComponent<Button>().onClick.Invoke();
+        Assert.Single(Printed.Split('\n'), Line => Line.Trim() == "load scene: Sample");
+    }
+
+    [Theory]
+    [InlineData(1920, 135f, 1f)]
+    [InlineData(2436, 120f, 0.87f)]
+    public void MenuIconsAndLinesFitScreenShape(int Height, float Size, float Scale)
+    {
+        Screen.height = Height;
+        Build();
+        iPhoneXAdapter Adapter = Ui.MenuWindow.GetComponent<iPhoneXAdapter>();
+        Assert.All(Adapter.Icons, Icon => Assert.Equal(new Vector2(Size, Size), Icon.sizeDelta));
+        Assert.All(Adapter.Lines, Line => Assert.Equal(Scale, Line.localScale.x, 0.001f));
+    }
+
+    [Theory]
+    [InlineData("Android OS API-23", DataStorage.SystemType.Android, 6f)]
+    [InlineData("Android OS API-30", DataStorage.SystemType.Android, 8.1f)]
+    [InlineData("iPhone OS 12.1", DataStorage.SystemType.iOS, 12.1f)]
+    public void SystemInfoReadsSystemAndVersion(string Os, DataStorage.SystemType Kind, float Version)
+    {
+        SystemInfo.operatingSystem = Os;
+        Assert.True(xSystemInfo.SystemIs(Kind, Version));
+        Assert.False(xSystemInfo.SystemIs(Kind, Version + 0.1f));
+        Assert.True(xSystemInfo.SystemIs(Kind, Version, false));
+    }
+
+    [Fact]
+    public void RealTimeWaitEndsWhileTimeIsStopped()
+    {
+        bool Done = false;
+        IEnumerator Waiter()
+        {
+            yield return xCoroutine.WaitForRealTime(0.5f);
+            Done = true;
+        }
+        Time.timeScale = 0;
+        Ui.StartCoroutine(Waiter());
+        Run("wait 0.45");
+        Assert.False(Done);
+        Run("wait 0.1");
+        Assert.True(Done);
+    }
+}
