@@ -17,7 +17,17 @@ public static class Program
         Engine.Step();
         string Line;
         while ((Line = Console.ReadLine()) != null)
-            Execute(Line);
+        {
+            // As in Unity, a failing button logs its exception and the game goes on.
+            try
+            {
+                Execute(Line);
+            }
+            catch (Exception Error)
+            {
+                Console.WriteLine("Exception: " + Error);
+            }
+        }
     }
 
     public static void Execute(string Line)

@@ -55,7 +55,6 @@ public static class Scene
         Stadium.sharedMesh = new Mesh
         {
             name = "Quad",
-            vertices = new[] { new Vector3(-1f, -1f, 0f), new Vector3(1f, -1f, 0f), new Vector3(-1f, 1f, 0f), new Vector3(1f, 1f, 0f) },
             normals = new[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back }
         };
         Stadium.sharedMesh.SetTriangles(new[] { 0, 2, 1, 2, 3, 1 }, 0);

@@ -98,7 +98,6 @@ namespace UnityEngine
         }
 
         public void SetTexture(string Property, Texture Value) => Textures[Property] = Value;
-        public Texture GetTexture(string Property) => Textures.TryGetValue(Property, out Texture Value) ? Value : null;
     }
 
     // As in Unity, material and materials give this renderer its own copies of the shared materials.
@@ -136,14 +135,12 @@ namespace UnityEngine
         Vector3[] Normals = new Vector3[0];
         List<int[]> SubMeshes = new List<int[]> { new int[0] };
 
-        public Vector3[] vertices = new Vector3[0];
-
         public Vector3[] normals { get => Normals.ToArray(); set => Normals = value.ToArray(); }
         public int subMeshCount => SubMeshes.Count;
         public int[] GetTriangles(int SubMesh) => SubMeshes[SubMesh].ToArray();
         public void SetTriangles(int[] Triangles, int SubMesh) => SubMeshes[SubMesh] = Triangles.ToArray();
 
-        internal Mesh Clone() => new Mesh { name = name + " Instance", vertices = vertices.ToArray(), Normals = Normals, SubMeshes = SubMeshes.ToList() };
+        internal Mesh Clone() => new Mesh { name = name + " Instance", Normals = Normals, SubMeshes = SubMeshes.ToList() };
     }
 
     public class MeshFilter : Component
@@ -157,10 +154,13 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
     }
 
     public class Texture : Object

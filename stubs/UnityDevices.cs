@@ -105,12 +105,6 @@ namespace UnityEngine
             Load()[Key] = Value;
             Save();
         }
-
-        public static void DeleteAll()
-        {
-            Load().Clear();
-            Save();
-        }
     }
 
     public static class Debug

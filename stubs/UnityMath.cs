@@ -20,7 +20,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 V) => new Vector3(V.x, V.y, 0);
         public static float Distance(Vector2 A, Vector2 B) => ((Vector3)(A - B)).magnitude;
         public static Vector2 Lerp(Vector2 A, Vector2 B, float T) => A + (B - A) * Mathf.Clamp01(T);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -54,10 +53,8 @@ namespace UnityEngine
         public override bool Equals(object Other) => Other is Vector3 V && this == V;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public static float Distance(Vector3 A, Vector3 B) => (A - B).magnitude;
-        public static float Dot(Vector3 A, Vector3 B) => A.x * B.x + A.y * B.y + A.z * B.z;
         public static Vector3 Cross(Vector3 A, Vector3 B) => new Vector3(A.y * B.z - A.z * B.y, A.z * B.x - A.x * B.z, A.x * B.y - A.y * B.x);
         public static Vector3 Scale(Vector3 A, Vector3 B) => new Vector3(A.x * B.x, A.y * B.y, A.z * B.z);
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Quaternion
@@ -196,7 +193,6 @@ namespace UnityEngine
             T = Mathf.Clamp01(T);
             return new Color(A.r + (B.r - A.r) * T, A.g + (B.g - A.g) * T, A.b + (B.b - A.b) * T, A.a + (B.a - A.a) * T);
         }
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public struct Rect

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static bool operator !=(Object A, Object B) => !(A == B);
         public override bool Equals(object Other) => ReferenceEquals(this, Other);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object Target, float Delay = 0)
         {
@@ -228,7 +227,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => Parent == null ? localScale : Vector3.Scale(Parent.lossyScale, localScale);
 
         public Vector3 position
