@@ -55,9 +55,7 @@ namespace UnityEngine
             Resume(true);
 
             DestroyDue();
-            Input.KeysDown.Clear();
-            Input.Axes.Clear();
-            Input.MouseDown = Input.MouseUp = false;
+            ClearInput();
         }
 
         public static void Reset()
@@ -73,6 +71,11 @@ namespace UnityEngine
             Routines.Clear();
             Time.time = Time.deltaTime = FixedTime = 0;
             Time.timeScale = 1;
+            ClearInput();
+        }
+
+        static void ClearInput()
+        {
             Input.KeysDown.Clear();
             Input.Axes.Clear();
             Input.MouseDown = Input.MouseUp = false;
