@@ -4,11 +4,12 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Program
 {
-    const string Usage = "usage: tap Component.Method [argument] | wait SECONDS | key KEYCODE | collide/trigger/untrigger NAME NAME | event NAME METHOD | swipe X1 X2 SECONDS | drag DX | show";
+    const string Usage = "usage: tap Component.Method [argument] | wait SECONDS | key KEYCODE | collide NAME NAME [SPEED] | trigger/untrigger NAME NAME | move NAME X Y Z | click NAME | event NAME METHOD | swipe X1 X2 SECONDS | drag DX | show";
 
     static void Main()
     {
@@ -42,13 +43,25 @@ public static class Program
         int Count = Arguments.Length;
         if (Command == "tap" && Count >= 1)
             return Tap(Arguments[0], Arguments.Skip(1).ToArray());
+        if (Command == "collide" && Count == 3 && Number(Arguments[2], out float Speed))
+            return Contact(Command, Find(Arguments[0]), Find(Arguments[1]), Vector3.up * Speed);
         if (Command == "collide" || Command == "trigger" || Command == "untrigger")
-            return Count == 2 && Contact(Command, Find(Arguments[0]), Find(Arguments[1]));
+            return Count == 2 && Contact(Command, Find(Arguments[0]), Find(Arguments[1]), null);
         if (Command == "wait" && Count == 1 && Number(Arguments[0], out float Seconds))
             Engine.Run(Seconds);
         else if (Command == "key" && Count == 1 && Enum.TryParse(Arguments[0], true, out KeyCode Key))
         {
             Input.KeysDown.Add(Key);
+            Engine.Step();
+        }
+        else if (Command == "move" && Count == 4 && Find(Arguments[0]) && Number(Arguments[1], out float X) && Number(Arguments[2], out float Y) && Number(Arguments[3], out float Z))
+        {
+            Find(Arguments[0]).transform.position = new Vector3(X, Y, Z);
+            Engine.Step();
+        }
+        else if (Command == "click" && Count == 1 && Find(Arguments[0])?.GetComponent<Button>() is Button Clicked)
+        {
+            Clicked.onClick.Invoke();
             Engine.Step();
         }
         else if (Command == "event" && Count == 2 && Find(Arguments[0]))
@@ -144,21 +157,22 @@ public static class Program
         return Found;
     }
 
-    static bool Contact(string Command, GameObject One, GameObject Two)
+    // A contact's relative velocity is the given one, else that of the two bodies.
+    static bool Contact(string Command, GameObject One, GameObject Two, Vector3? Speed)
     {
         if (!One || !Two)
             return false;
-        Hit(Command, One, Two);
-        Hit(Command, Two, One);
+        Hit(Command, One, Two, Speed);
+        Hit(Command, Two, One, Speed);
         Engine.Step();
         return true;
     }
 
-    static void Hit(string Command, GameObject Self, GameObject Other)
+    static void Hit(string Command, GameObject Self, GameObject Other, Vector3? Speed)
     {
         Collider Part = Other.GetComponent<Collider>();
         if (Command == "collide")
-            Self.SendMessage("OnCollisionEnter", new Collision { collider = Part, relativeVelocity = Velocity(Other) - Velocity(Self) });
+            Self.SendMessage("OnCollisionEnter", new Collision { collider = Part, relativeVelocity = Speed ?? Velocity(Other) - Velocity(Self) });
         else
             Self.SendMessage(Command == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", Part);
     }
@@ -186,5 +200,7 @@ public static class Program
         Console.WriteLine($"chance: score {Ui.AdditionalScoresLabel.text}, record {Ui.AdditionalRecordLabel.text}");
         Console.WriteLine("windows:" + (Open.Length > 0 ? Open : " none"));
         Console.WriteLine($"player: money {MyGame.Money}, record {MyGame.Record}, skin {MyGame.CurrentPlayerSkin}");
+        Transform View = EZCameraShake.CameraShaker.Instance.transform;
+        Console.WriteLine($"camera: offset {View.localPosition}, angles {View.localRotation.eulerAngles}");
     }
 }

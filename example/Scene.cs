@@ -66,6 +66,8 @@ public static class Scene
         CameraObject.AddComponent<EZCameraShake.CameraShaker>();
         CameraObject.AddComponent<FogOff>();
         CameraObject.AddComponent<ShakeOnKeyPress>();
+        Make<Collider>("ShakeZone", World).gameObject.AddComponent<ShakeOnTrigger>();
+        Point("ShakeSource", World, new Vector3(0f, 0f, 20f)).gameObject.AddComponent<ShakeByDistance>().Player = MyGame.PlayerPoint.gameObject;
 
         // The prefabs: balls, the player set with its kick effects.
         MyGame.AllBalls = new[] { BallModel("Classic", Prefabs), BallModel("Street", Prefabs) };
@@ -177,7 +179,9 @@ public static class Scene
         Screenshot.Scores = Label("ScreenshotScores", Rig);
 
         // The haptics plug-in's sample objects.
-        Make<TapticPlugin.SampleBall>("SampleBall", World).se = new AudioClip { name = "SampleHit" };
+        TapticPlugin.SampleBall Sample = Make<TapticPlugin.SampleBall>("SampleBall", World);
+        Sample.se = new AudioClip { name = "SampleHit" };
+        Sample.gameObject.AddComponent<Collider>();
         Make<TapticPlugin.SceneLoadButton>("SceneLoadButton", Ui).sceneName = "Sample";
 
         Root.SetActive(true);

@@ -52,7 +52,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game");
+        static string DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "game");
 
         public static int targetFrameRate;
         public static string identifier = "com.example.footballhop";

@@ -55,6 +55,7 @@ namespace UnityEngine
         public static float Distance(Vector3 A, Vector3 B) => (A - B).magnitude;
         public static Vector3 Cross(Vector3 A, Vector3 B) => new Vector3(A.y * B.z - A.z * B.y, A.z * B.x - A.x * B.z, A.x * B.y - A.y * B.x);
         public static Vector3 Scale(Vector3 A, Vector3 B) => new Vector3(A.x * B.x, A.y * B.y, A.z * B.z);
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
     }
 
     public struct Quaternion

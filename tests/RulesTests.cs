@@ -32,12 +32,12 @@ public class RulesTests : Fixture
     }
 
     [Theory]
-    [InlineData(0.1f, 1, "PlainKickEffect", -1)]
-    [InlineData(-0.05f, 3, "PreciseKickEffect", 1)]
-    public void KickPaysOneOrThreeForPrecise(float Angle, int Coins, string Effect, int Spin)
+    [InlineData("0.26", 1, "PlainKickEffect", -1)]
+    [InlineData("0.11", 3, "PreciseKickEffect", 1)]
+    public void KickPaysOneOrThreeForPrecise(string BallX, int Coins, string Effect, int Spin)
     {
         Play(0);
-        MyGame.AddMoneyFromKick(Angle, Vector3.zero, MyGame.RightFootPoint);
+        Run($"move Ball(Clone) {BallX} 0.5 2.2", "tap Game.KickBall");
         Assert.Equal(Coins, (int)MyGame.Money);
         Assert.NotNull(GameObject.Find(Effect + "(Clone)"));
         Assert.Equal(Spin, System.Math.Sign(Ball.Instance.GetComponent<Rigidbody>().angularVelocity.z));

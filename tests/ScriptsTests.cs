@@ -1,10 +1,10 @@
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using EZCameraShake;
 using PelvoRa;
 using PelvoRa.Tools;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ScriptsTests : Fixture
@@ -32,13 +32,9 @@ public class ScriptsTests : Fixture
     [Fact]
     public void ShakeByDistanceFadesWithDistance()
     {
-        GameObject Near = GameObject.Find("PlayerPoint");
-        ShakeByDistance Shake = Near.AddComponent<ShakeByDistance>();
-        Shake.Player = Near;
-        Run("wait 0.5");
+        Run("move ShakeSource 0 0 1", "wait 0.5");
         Assert.NotEqual(Vector3.zero, Camera.localPosition);
-        Shake.Player = GameObject.Find("KickPoint");
-        Run("wait 0.1");
+        Run("move ShakeSource 0 0 10", "wait 0.1");
         Assert.Equal(Vector3.zero, Camera.localPosition);
     }
 
@@ -46,10 +42,9 @@ public class ScriptsTests : Fixture
     public void PlayerInTriggerShakesCamera()
     {
         Play(0);
-        GameObject.Find("Floor").AddComponent<ShakeOnTrigger>();
-        Run("wait 0.1", "trigger Floor Player", "wait 1");
+        Run("trigger ShakeZone Player", "wait 1");
         Assert.NotEqual(Vector3.zero, Camera.localPosition);
-        Run("untrigger Floor Player", "wait 3.5");
+        Run("untrigger ShakeZone Player", "wait 3.5");
         Assert.Equal(Vector3.zero, Camera.localPosition);
     }
 
@@ -95,8 +90,7 @@ public class ScriptsTests : Fixture
     [InlineData(5f, "Heavy")]
     public void SampleBallHapticFollowsImpact(float Speed, string Feedback)
     {
-        GameObject.Find("SampleBall").GetComponent<Rigidbody>().velocity = new Vector3(0, -Speed, 0);
-        Run("collide SampleBall Floor");
+        Run("collide SampleBall Floor " + Speed.ToString(CultureInfo.InvariantCulture));
         Assert.Contains($"sound: SampleHit {Speed}\nhit :{Speed}\ntaptic: {Feedback}", Printed.Replace("\r", ""));
     }
 
@@ -106,7 +100,7 @@ public class ScriptsTests : Fixture
         GameObject Owner = GameObject.Find("SceneLoadButton");
         Owner.SetActive(false);
         Owner.SetActive(true);
-        Owner.GetComponent<Button>().onClick.Invoke();
+        Run("click SceneLoadButton");
         Assert.Single(Printed.Split('\n'), Line => Line.Trim() == "load scene: Sample");
     }
 
