@@ -54,9 +54,9 @@ public static class Program
             Input.KeysDown.Add(Key);
             Engine.Step();
         }
-        else if (Command == "move" && Count == 4 && Find(Arguments[0]) && Number(Arguments[1], out float X) && Number(Arguments[2], out float Y) && Number(Arguments[3], out float Z))
+        else if (Command == "move" && Count == 4 && Find(Arguments[0]) is GameObject Moved && Number(Arguments[1], out float X) && Number(Arguments[2], out float Y) && Number(Arguments[3], out float Z))
         {
-            Find(Arguments[0]).transform.position = new Vector3(X, Y, Z);
+            Moved.transform.position = new Vector3(X, Y, Z);
             Engine.Step();
         }
         else if (Command == "click" && Count == 1 && Find(Arguments[0])?.GetComponent<Button>() is Button Clicked)
