@@ -113,6 +113,7 @@ public class Interface : MonoBehaviour
 
     void Update()
     {
+#if UNITY_EDITOR
 		if(Input.GetKeyDown(KeyCode.LeftControl))
 		{
 			Game.Instance.Money = 0;
@@ -122,6 +123,7 @@ public class Interface : MonoBehaviour
 		{
 			Game.Instance.Money += 250;
 		}
+#endif
 	}
 
 	public void OpenWindow(TypeWindow Window)
@@ -306,7 +308,7 @@ public class Interface : MonoBehaviour
 	// First bonus - random number between 0 and 5. Next - every 15 game over.
 	bool CanShowBonusMoney()
 	{
-		return ((Game.Instance.AllGameOversCount == FirstBonusMoneyID) || (Game.Instance.AllGameOversCount != 0 && Game.Instance.AllGameOversCount % 15 == 0))
+		return ((Game.Instance.AllGameOversCount == FirstBonusMoneyID + 1) || (Game.Instance.AllGameOversCount != 0 && Game.Instance.AllGameOversCount % 15 == 0))
 			? true : false;
 	}
 

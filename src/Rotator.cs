@@ -6,7 +6,7 @@ public class Rotator : MonoBehaviour
     Vector3 StartRotation;
     public bool BackToStart = true;
     public float Speed = 4f;
-    void Start()
+    void Awake()
     {
         StartRotation = transform.eulerAngles;
     }

@@ -11,7 +11,7 @@ public class ShakeOnTrigger : MonoBehaviour
         // 1 s, and leaving fades it out over 3 s.
         _shakeInstance = CameraShaker.Instance.StartShake(2, 15.0f, 2.0f);
         _shakeInstance.StartFadeOut(0.0f);
-        _shakeInstance.DeleteOnInactive = true;
+        _shakeInstance.DeleteOnInactive = false;
     }
 
     private void OnTriggerEnter(Collider c)

@@ -79,8 +79,8 @@ public class Shop : MonoBehaviour
         CanRotatePlayer = true;
 
         StartPlayerRotation = PlayerPreview.rotation;
-        // Runs after Awake, so it fills the list once per scene load; skins already owned are not
-        // filtered out here.
+        // Runs after Awake, so it fills the list once per scene load with the random skins not yet
+        // owned.
         LoadRandomSkins();
     }
 
@@ -93,7 +93,7 @@ public class Shop : MonoBehaviour
     {
         for(int i = 0; i < PlayerSkins.Length; i++)
         {
-            if(PlayerSkins[i].TypeOfBuy == BuyType.Random)  RandomSkins.Add(PlayerSkins[i]);
+            if(PlayerSkins[i].TypeOfBuy == BuyType.Random && !PlayerSkins[i].Opened())  RandomSkins.Add(PlayerSkins[i]);
         }
     }
 
@@ -177,11 +177,11 @@ public class Shop : MonoBehaviour
     {
         int CurrentScore = (int)Game.Instance.Scores;
 
-        // Fixed indices 17 to 19 are the score-goal skins. Only the highest reached tier unlocks
-        // per call: a score of 120 unlocks index 18 but not 17.
+        // Fixed indices 17 to 19 are the score-goal skins. Every reached tier unlocks: a score of
+        // 120 unlocks indices 17 and 18.
         if(CurrentScore >= 150)         PlayerSkins[19].ForceBuy();
-        else if(CurrentScore >= 100)    PlayerSkins[18].ForceBuy();
-        else if(CurrentScore >= 50)     PlayerSkins[17].ForceBuy();
+        if(CurrentScore >= 100)         PlayerSkins[18].ForceBuy();
+        if(CurrentScore >= 50)          PlayerSkins[17].ForceBuy();
     }
 
     /// <summary>

@@ -11,7 +11,6 @@ namespace EZCameraShake
         public bool DeleteOnInactive;
 
         bool OneOff;
-        bool Shown;
         float Fade;
         float FadeInTime;
         float FadeOutTime;
@@ -31,7 +30,7 @@ namespace EZCameraShake
         {
             get
             {
-                return Shown && Fade <= 0 && Fading != 1 && (OneOff || DeleteOnInactive);
+                return Fade <= 0 && Fading != 1 && (OneOff || DeleteOnInactive);
             }
         }
 
@@ -62,8 +61,6 @@ namespace EZCameraShake
                 Fade = FadeOutTime > 0 ? Mathf.Max(0, Fade - Time.deltaTime / FadeOutTime) : 0;
             }
 
-            // Only a shake that has been felt and then faded out is over; one silenced before it began waits.
-            Shown |= Fade > 0;
             Tick += Time.deltaTime * Roughness;
             Vector3 Noise = new Vector3(
                 Mathf.Sin(Tick) * Mathf.Cos(Tick * 0.7f),

@@ -101,7 +101,7 @@ public class GameTests : Fixture
     [Fact]
     public void BonusCupPaysBonusCoins()
     {
-        PlayerPrefs.SetInt("FirstBonusMoneyID", 1);
+        PlayerPrefs.SetInt("FirstBonusMoneyID", 0);
         Play();
         Lose();
         Assert.True(Ui.BonusCupWithMoney.activeSelf);
@@ -140,6 +140,19 @@ public class GameTests : Fixture
         Assert.Equal(1, (int)MyGame.Money);
         Run("tap Game.RestartGame", "wait 1");
         Assert.Equal("Skin" + Skin, Player.Instance.Body.sharedMaterial.name);
+    }
+
+    [Fact]
+    public void NoRandomSkinOfferedOnceAllAreOwned()
+    {
+        foreach (Shop.Skin Skin in MyShop.PlayerSkins.Where(Skin => Skin.TypeOfBuy == Shop.BuyType.Random))
+            PlayerPrefs.SetInt("Skin" + Skin.SkinID, 1);
+        Build();
+        PlayerPrefs.SetInt("FirstBonusMoneyID", 4);
+        MyGame.Money = 1000;
+        Play();
+        Lose();
+        Assert.False(Ui.CanBuySkin.activeSelf);
     }
 
     [Fact]

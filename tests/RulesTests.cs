@@ -45,7 +45,7 @@ public class RulesTests : Fixture
     }
 
     [Theory]
-    [InlineData(2, 1, true)]
+    [InlineData(0, 0, true)]
     [InlineData(4, 14, true)]
     [InlineData(4, 15, false)]
     public void BonusCupOnFirstDrawnAndEveryFifteenthGameOver(int First, int Count, bool Shown)
@@ -73,9 +73,9 @@ public class RulesTests : Fixture
     [Theory]
     [InlineData(49)]
     [InlineData(50, 17)]
-    [InlineData(120, 18)]
-    [InlineData(150, 19)]
-    public void ScoreOpensHighestGoalSkinReached(int Score, params int[] Opened)
+    [InlineData(120, 17, 18)]
+    [InlineData(150, 17, 18, 19)]
+    public void ScoreOpensEveryGoalSkinReached(int Score, params int[] Opened)
     {
         MyGame.Scores = Score;
         MyShop.CheckConditions();

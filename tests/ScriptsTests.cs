@@ -12,15 +12,6 @@ public class ScriptsTests : Fixture
     static Transform Camera => CameraShaker.Instance.transform;
 
     [Fact]
-    public void DebugKeysAddAndClearCoins()
-    {
-        Run("key LeftAlt", "key LeftAlt");
-        Assert.Equal(500, (int)MyGame.Money);
-        Run("key LeftControl");
-        Assert.Equal(0, (int)MyGame.Money);
-    }
-
-    [Fact]
     public void ShiftKeyShakesCameraOnce()
     {
         Run("key LeftShift", "wait 0.5");
@@ -46,6 +37,8 @@ public class ScriptsTests : Fixture
         Assert.NotEqual(Vector3.zero, Camera.localPosition);
         Run("untrigger ShakeZone Player", "wait 3.5");
         Assert.Equal(Vector3.zero, Camera.localPosition);
+        Run("trigger ShakeZone Player", "wait 1");
+        Assert.NotEqual(Vector3.zero, Camera.localPosition);
     }
 
     [Fact]
@@ -67,13 +60,14 @@ public class ScriptsTests : Fixture
     [Fact]
     public void RotatorTurnsCupAndResetsOnEnable()
     {
+        Ui.CupPoint.transform.eulerAngles = new Vector3(0, 30, 0);
         Play();
         Lose();
         Run("tap Interface.GetBonusMoney", "wait 0.5");
-        Assert.InRange(Ui.CupPoint.transform.eulerAngles.y, 96f, 108f);
+        Assert.InRange(Ui.CupPoint.transform.eulerAngles.y, 126f, 138f);
         Ui.CupWindow.SetActive(false);
         Ui.CupWindow.SetActive(true);
-        Assert.Equal(0f, Ui.CupPoint.transform.eulerAngles.y, 0.01f);
+        Assert.Equal(30f, Ui.CupPoint.transform.eulerAngles.y, 0.01f);
     }
 
     [Fact]
@@ -117,15 +111,17 @@ public class ScriptsTests : Fixture
     }
 
     [Theory]
-    [InlineData("Android OS API-23", DataStorage.SystemType.Android, 6f)]
+    [InlineData("Android OS 6.0.1 / API-23 (MMB29M/2787413)", DataStorage.SystemType.Android, 6f)]
     [InlineData("Android OS API-30", DataStorage.SystemType.Android, 8.1f)]
-    [InlineData("iPhone OS 12.1", DataStorage.SystemType.iOS, 12.1f)]
+    [InlineData("iPhone OS 12.1.2", DataStorage.SystemType.iOS, 12.1f)]
     public void SystemInfoReadsSystemAndVersion(string Os, DataStorage.SystemType Kind, float Version)
     {
         SystemInfo.operatingSystem = Os;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Assert.True(xSystemInfo.SystemIs(Kind, Version));
         Assert.False(xSystemInfo.SystemIs(Kind, Version + 0.1f));
         Assert.True(xSystemInfo.SystemIs(Kind, Version, false));
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]

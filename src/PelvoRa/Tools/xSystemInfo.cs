@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using PelvoRa;
 using UnityEngine.UI;
@@ -30,8 +32,8 @@ namespace PelvoRa.Tools
 		public static DataStorage.CurrentSystem GetCurrentSystem() {
 			// Any system string without "Android", such as a desktop one, is treated as iOS.
 			DataStorage.SystemType TypeDevice = ((SystemInfo.operatingSystem.Contains("Android")) ? DataStorage.SystemType.Android : DataStorage.SystemType.iOS);
-			// The iOS version is the text after the "iPhone OS " prefix, read as one float.
-			float VersionDevice = ((TypeDevice == DataStorage.SystemType.iOS) ? Convert.ToSingle(SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty).Trim()) : GetAndroidVersion());
+			// The iOS version is the first number in the system string, major and minor, such as 12.1 of "iPhone OS 12.1.2".
+			float VersionDevice = ((TypeDevice == DataStorage.SystemType.iOS) ? Convert.ToSingle(Regex.Match(SystemInfo.operatingSystem, @"\d+(\.\d+)?").Value, CultureInfo.InvariantCulture) : GetAndroidVersion());
 
 			Debug.Log("OS - " + TypeDevice + " <=> " + VersionDevice);
 
@@ -45,9 +47,9 @@ namespace PelvoRa.Tools
 
 		//Переводим цифровые индификаторы ОС мобильного устройства
 		private static float GetAndroidVersion() {
-			// Only text that equals a listed API level exactly is mapped, for example "23" gives
+			// The API level after "API-" is mapped, for example "Android OS 6.0.1 / API-23" gives
 			// 6.0.
-			string VersionOS = SystemInfo.operatingSystem.Replace("Android OS API-", string.Empty);
+			string VersionOS = Regex.Match(SystemInfo.operatingSystem, @"API-(\d+)").Groups[1].Value;
 
 			Debug.Log(SystemInfo.operatingSystem);
 
