@@ -53,13 +53,13 @@ public class Game : MonoBehaviour
     [HideInInspector] public xGameServices MyGameServices;
     [HideInInspector] public bool AdditionalChanceUsed;
 
-    int ThirdSessionsCounter;
+    int SessionsCounter;
     public static Game Instance;
     /// <summary>
     /// Returns the live DeadBall if one exists. Otherwise it clones the playable Ball at KickPoint,
     /// so each read while none exists creates a new object.
     /// </summary>
-    public GameObject DeadBallPrefab
+    public GameObject CurrentDeadBall
     {
         get
         {
@@ -200,9 +200,9 @@ public class Game : MonoBehaviour
     }
     public void SignInGameServices()
     {
-        string FirstCredential = "com.minetec.footballhop.scores";
-        FirstCredential = "YOUR_LEADERBOARD_ID"; //Android
-        MyGameServices = new xGameServices(FirstCredential, true);
+        string LeaderboardID = "com.minetec.footballhop.scores";
+        LeaderboardID = "YOUR_LEADERBOARD_ID"; //Android
+        MyGameServices = new xGameServices(LeaderboardID, true);
     }
     /// <summary>
     /// This returns true once each time the counter reaches 5, then resets it. With one increment
@@ -211,9 +211,9 @@ public class Game : MonoBehaviour
     /// </summary>
     public bool NowFiveSession()
     {
-        if (ThirdSessionsCounter >= 5)
+        if (SessionsCounter >= 5)
         {
-            ThirdSessionsCounter = 0;
+            SessionsCounter = 0;
             return true;
         }
         return false;
@@ -228,7 +228,7 @@ public class Game : MonoBehaviour
         // call can still end the game.
         if (!NeedToShowChance() || Force)
         {
-            ThirdSessionsCounter++;
+            SessionsCounter++;
             if (NowFiveSession())
                 AdwareController.Instance.Show(AdwareController.AdType.Interstitial);
 
@@ -238,7 +238,7 @@ public class Game : MonoBehaviour
             // Aiming KickPoint at the player makes the impulse below send the dead ball toward
             // them.
             KickPoint.LookAt(Player.Instance.KickPoint);
-            Rigidbody DeadBallRigid = DeadBallPrefab.GetComponent<Rigidbody>();
+            Rigidbody DeadBallRigid = CurrentDeadBall.GetComponent<Rigidbody>();
             DeadBallRigid.AddForce(KickPoint.forward * BallSpeed, ForceMode.Impulse);
 
             AudioController.Instance.PlaySound(AudioController.TypeSound.BallDown);

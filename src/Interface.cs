@@ -181,9 +181,9 @@ public class Interface : MonoBehaviour
 
 	public void ShowNoAdsButton()
 	{
-		bool HaveNoAds = !Game.Instance.IsNoAds;
-		MenuButtons[0].SetActive(HaveNoAds);
-		MenuButtons[1].SetActive(!HaveNoAds);
+		bool CanBuyNoAds = !Game.Instance.IsNoAds;
+		MenuButtons[0].SetActive(CanBuyNoAds);
+		MenuButtons[1].SetActive(!CanBuyNoAds);
 	}
 
 	void ShowSoundButton()

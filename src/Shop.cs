@@ -105,11 +105,11 @@ public class Shop : MonoBehaviour
     {
         if(RandomSkins.Count > 0)
         {
-            int Random_i = Random.Range(0, RandomSkins.Count);
-            Skin RandomSkin = RandomSkins[Random_i];
+            int RandomIndex = Random.Range(0, RandomSkins.Count);
+            Skin RandomSkin = RandomSkins[RandomIndex];
             RandomSkin.ForceBuy();
             Material RandomMaterial = RandomSkin.SkinMaterial;
-            RandomSkins.RemoveAt(Random_i);
+            RandomSkins.RemoveAt(RandomIndex);
             Game.Instance.CurrentPlayerSkin = RandomSkin.SkinID;
 
             return RandomMaterial;
