@@ -88,7 +88,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            return (ObscuredInt)System.Convert.ToInt32(ScoresLabel.text);
+            return System.Convert.ToInt32(ScoresLabel.text);
         }
         set
         {
@@ -103,7 +103,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            return (ObscuredInt)PlayerPrefs.GetInt("Record", 0);
+            return PlayerPrefs.GetInt("Record", 0);
         }
         set
         {
@@ -130,7 +130,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            return (ObscuredInt)PlayerPrefs.GetInt("PlayerSkin", 0);
+            return PlayerPrefs.GetInt("PlayerSkin", 0);
         }
         set
         {
@@ -152,7 +152,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            return (ObscuredBool)(PlayerPrefs.GetInt("ReplayOn", 0) == 1);
+            return PlayerPrefs.GetInt("ReplayOn", 0) == 1;
         }
         set
         {

@@ -21,7 +21,7 @@ public class Player : MonoBehaviour
     void Start()
     {
         MyAnim = GetComponent<Animator>();
-        Body.material = Shop.Instance.PlayerSkins[(int)Game.Instance.CurrentPlayerSkin].SkinMaterial;
+        Body.material = Shop.Instance.PlayerSkins[Game.Instance.CurrentPlayerSkin].SkinMaterial;
     }
 
     public void RefreshBall()

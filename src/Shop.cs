@@ -147,7 +147,7 @@ public class Shop : MonoBehaviour
 
     public void ShowShop()
     {
-        CurrentSelectedSkin = (int)Game.Instance.CurrentPlayerSkin;
+        CurrentSelectedSkin = Game.Instance.CurrentPlayerSkin;
 
         CanRotatePlayer = true;
         PlayerPreview.rotation = StartPlayerRotation;
@@ -175,7 +175,7 @@ public class Shop : MonoBehaviour
 
     public void CheckConditions()
     {
-        int CurrentScore = (int)Game.Instance.Scores;
+        int CurrentScore = Game.Instance.Scores;
 
         // Fixed indices 17 to 19 are the score-goal skins. Every reached tier unlocks: a score of
         // 120 unlocks indices 17 and 18.
