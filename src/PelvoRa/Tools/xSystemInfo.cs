@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -9,8 +8,6 @@ using UnityEngine.UI;
 namespace PelvoRa.Tools
 {
 	public class xSystemInfo {
-		private static Dictionary<string, int> go;
-
 		//Необходимый тип системы и процесс проверки соответствия(Минимальная/максимальная версия ОС)
 		public static bool SystemIs(DataStorage.SystemType NeedName, float NeedVersion, bool NeedMinimum = true) {
 			var SystemPreference = GetCurrentSystem();
