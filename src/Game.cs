@@ -381,9 +381,9 @@ public class Game : MonoBehaviour
     /// 0.06 is a precise kick worth 3 coins, otherwise 1. EffectType is both the effect id and the
     /// coin amount.
     /// </summary>
-    public  void AddMoneyFromKick(float Angle, Vector3 EffectPosition, Transform Foot)
+    public void AddMoneyFromKick(float Angle, Vector3 EffectPosition, Transform Foot)
     {
-        bool IsLeft = Angle > 0f ? true : false;
+        bool IsLeft = Angle > 0f;
 
         Angle = Mathf.Abs(Angle);
 
@@ -412,7 +412,7 @@ public class Game : MonoBehaviour
         if (AllGameOversCount < 15)
             return 250;
 
-        return (int)Mathf.Clamp(250f * (1f-(0.1f) * (AllGameOversCount / 15)), 100f, 250f);
+        return (int)Mathf.Clamp(250f * (1f-0.1f * (AllGameOversCount / 15)), 100f, 250f);
     }
     bool NeedToShowChance()
     {

@@ -146,7 +146,7 @@ public class Interface : MonoBehaviour
 		Animator NeedWindow = GetWindowByType(Window);
 		string AnimationName = Window + "_Close";
 		NeedWindow.Play(AnimationName);
-		StartCoroutine(TurnOffWindow(NeedWindow, Window + "_Close"));
+		StartCoroutine(TurnOffWindow(NeedWindow, AnimationName));
 	}
 
 	public void CloseWindow(TypeWindow Window, string AnimationName)
@@ -188,20 +188,20 @@ public class Interface : MonoBehaviour
 
 	void ShowSoundButton()
 	{
-		bool Sound = PlayerPrefs.GetInt("SoundOn", 1) == 0 ? false : true;
-		SoundButtons[0].SetActive(Sound == true ? true : false);
-		SoundButtons[1].SetActive(Sound == true ? false : true);
-		SoundButtons[2].SetActive(Sound == true ? true : false);
-		SoundButtons[3].SetActive(Sound == true ? false : true);
+		bool Sound = PlayerPrefs.GetInt("SoundOn", 1) != 0;
+		SoundButtons[0].SetActive(Sound);
+		SoundButtons[1].SetActive(!Sound);
+		SoundButtons[2].SetActive(Sound);
+		SoundButtons[3].SetActive(!Sound);
 	}
 
 	void ShowTapticButton()
 	{
-		bool Taptic = PlayerPrefs.GetInt("TapticOn", 1) == 0 ? false : true;
-		TapticButtons[0].SetActive(Taptic == true ? true : false);
-		TapticButtons[1].SetActive(Taptic == true ? false : true);
-		TapticButtons[2].SetActive(Taptic == true ? true : false);
-		TapticButtons[3].SetActive(Taptic == true ? false : true);
+		bool Taptic = PlayerPrefs.GetInt("TapticOn", 1) != 0;
+		TapticButtons[0].SetActive(Taptic);
+		TapticButtons[1].SetActive(!Taptic);
+		TapticButtons[2].SetActive(Taptic);
+		TapticButtons[3].SetActive(!Taptic);
 	}
 
 	void ChangeMenuToShop()
@@ -259,8 +259,7 @@ public class Interface : MonoBehaviour
 		ShowAdsMoneyButton.SetActive(false);
 		GetAdsMoneyButton.SetActive(false);
 		CupWindow.SetActive(false);
-		bool BonusMoney = CanShowBonusMoney();
-		if (!BonusMoney)
+		if (!CanShowBonusMoney())
 		{
 			if (CanShowAdForMoney >= 3)
 			{
@@ -308,8 +307,7 @@ public class Interface : MonoBehaviour
 	// First bonus - random number between 0 and 5. Next - every 15 game over.
 	bool CanShowBonusMoney()
 	{
-		return ((Game.Instance.AllGameOversCount == FirstBonusMoneyID + 1) || (Game.Instance.AllGameOversCount != 0 && Game.Instance.AllGameOversCount % 15 == 0))
-			? true : false;
+		return (Game.Instance.AllGameOversCount == FirstBonusMoneyID + 1) || (Game.Instance.AllGameOversCount != 0 && Game.Instance.AllGameOversCount % 15 == 0);
 	}
 
 	public void ShowAdditionalWindow(bool Active, TypeWindow NeedOpen)
@@ -403,8 +401,8 @@ public class Interface : MonoBehaviour
 
 	public void ChangeTapticSet()
 	{
-		bool TapticOn = PlayerPrefs.GetInt("TapticOn", 1) == 1 ? true : false;
-		PlayerPrefs.SetInt("TapticOn", TapticOn == true ? 0 : 1);
+		bool TapticOn = PlayerPrefs.GetInt("TapticOn", 1) == 1;
+		PlayerPrefs.SetInt("TapticOn", TapticOn ? 0 : 1);
 		Game.Instance.OnChangeTaptic();
 		AudioController.Instance.PlaySound(AudioController.TypeSound.Click, 1);
 	}
@@ -412,8 +410,8 @@ public class Interface : MonoBehaviour
 	public void ChangeSoundSet()
 	{
 		AudioController.Instance.PlaySound(AudioController.TypeSound.Click, 1);
-		bool SoundOn = PlayerPrefs.GetInt("SoundOn", 1) == 1 ? true : false;
-		PlayerPrefs.SetInt("SoundOn", SoundOn == true ? 0 : 1);
+		bool SoundOn = PlayerPrefs.GetInt("SoundOn", 1) == 1;
+		PlayerPrefs.SetInt("SoundOn", SoundOn ? 0 : 1);
 		Game.Instance.OnChangeSound();
 	}
 
@@ -506,7 +504,7 @@ public class Interface : MonoBehaviour
 
 	public void OpenWatchAdsWindow()
 	{
-		AdwareController.Instance.Show(AdwareController.AdType.Video, (Callback) => WatchAdForMoneyCallback(Callback));
+		AdwareController.Instance.Show(AdwareController.AdType.Video, WatchAdForMoneyCallback);
 	}
 	public void WatchAdForMoneyCallback(string Callback)
 	{

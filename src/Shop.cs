@@ -190,14 +190,12 @@ public class Shop : MonoBehaviour
     /// </summary>
     void ChangeActiveSkinPoint(bool FirstSet)
     {
-        int CurPosition = CurrentSelectedSkin;
-
-        ActiveSkinPoint.transform.SetSiblingIndex(CurPosition);
+        ActiveSkinPoint.transform.SetSiblingIndex(CurrentSelectedSkin);
 
         ChangeDoButton();
 
-        if (!FirstSet) StartCoroutine(ChangeActivePointThread(CurPosition));
-        else CounterPoints.anchoredPosition = new Vector2(475 - 50 * CurPosition, CounterPoints.anchoredPosition.y);
+        if (!FirstSet) StartCoroutine(ChangeActivePointThread(CurrentSelectedSkin));
+        else CounterPoints.anchoredPosition = new Vector2(475 - 50 * CurrentSelectedSkin, CounterPoints.anchoredPosition.y);
     }
 
     void ChangeDoButton()
@@ -336,7 +334,7 @@ public class Shop : MonoBehaviour
             }
             else
             {
-                Quaternion CurrentWay = new Quaternion(0, 0.7f, 0, (ToNew ? 0.1f : -0.1f));
+                Quaternion CurrentWay = new Quaternion(0, 0.7f, 0, -0.1f);
                 bool NeedRotate = PlayerPreview.rotation.w >= CurrentWay.w;
 
                 while (PlayerPreview.rotation.w < CurrentWay.w || NeedRotate)
@@ -354,7 +352,7 @@ public class Shop : MonoBehaviour
             // once the remaining angle is under the step.
             while (PlayerPreview.rotation != StartPlayerRotation)
             {
-                float step = 440 * Time.deltaTime; ;
+                float step = 440 * Time.deltaTime;
                 PlayerPreview.rotation = Quaternion.RotateTowards(PlayerPreview.rotation, StartPlayerRotation, step);
 
                 yield return new WaitForSeconds(0);

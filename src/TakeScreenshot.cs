@@ -16,8 +16,7 @@ public class TakeScreenshot : MonoBehaviour
     }
     public string GetPath()
     {
-        string Path = Application.persistentDataPath + "/FootBallHop.png";
-        return Path;
+        return Application.persistentDataPath + "/FootBallHop.png";
     }
     public void TakeScreen()
     {
@@ -49,7 +48,7 @@ public class TakeScreenshot : MonoBehaviour
         VirtualCamera.transform.parent.gameObject.SetActive(false);
         DestroyObject(texture);
 
-            string Link = string.Empty;
+        string Link = string.Empty;
 #if UNITY_IOS
         Link = "https://apps.apple.com/by/app/football-hop/id1449756426";
 #elif UNITY_ANDROID
