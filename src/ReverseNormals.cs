@@ -8,8 +8,7 @@ using UnityEngine;
 public class ReverseNormals : MonoBehaviour
 {
     // Use this for initialization
-    private void Start
-        ()
+    private void Start()
     {
         var filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
         if (filter != null)
